@@ -46,9 +46,9 @@ public class HowToPlay : MonoBehaviour
         SettingsMenu.SetActive(true);
         HowToPlayMenu.SetActive(false);
         Cursor.SetActive(true);
-        // Puts the cursor on settings slot 1, so SettingsMenu.CursorPlaces needs at least 2
-        // entries.
-        Cursor.GetComponent<Transform>().transform.position = SettingsMenu.GetComponent<SettingsMenu>().CursorPlaces[1].GetComponent<Transform>().transform.position;
+        // Puts the cursor back on settings slot 2, the how-to-play row where SettingsMenu's
+        // CursorIndex still is.
+        Cursor.GetComponent<Transform>().transform.position = SettingsMenu.GetComponent<SettingsMenu>().CursorPlaces[2].GetComponent<Transform>().transform.position;
     }
 
 }

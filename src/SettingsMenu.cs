@@ -102,6 +102,8 @@ public class SettingsMenu : MonoBehaviour
     {
         MainMenu.SetActive(true);
         SettingsMenuObj.SetActive(false);
+        // Settings opens again on row 0, where Menu.OpenSettings draws the cursor.
+        CursorIndex = 0;
         // Returning puts the cursor on the main menu's second slot, where settings is expected.
         Cursor.GetComponent<Transform>().transform.position = MainMenu.GetComponent<Menu>().cursorPlaces[1].GetComponent<Transform>().transform.position;
     }
