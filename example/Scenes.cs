@@ -117,7 +117,7 @@ public static class Scenes
 
         AudioManager audio = Make("AudioManager").AddComponent<AudioManager>();
         audio.sounds = Array.ConvertAll(new[] { "PlayerJump", "PlayerLanding", "StepLeft", "StepRight", "PlayerCatch", "PlayerDamage", "PlayerDeath" },
-            name => new Sound { name = name, clip = new AudioClip { name = name } });
+            name => new Sound { name = name, clip = new AudioClip { name = name }, volume = name.StartsWith("Step") ? 0.5f : 1, pitch = name.StartsWith("Step") ? 1.2f : 1 });
         GameObject music = Make("Music");
         music.AddComponent<AudioSource>();
 

@@ -31,6 +31,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object obj) => obj is Vector3 v && v == this;
         public override int GetHashCode() => (x, y, z).GetHashCode();
+        public override string ToString() => $"({x}, {y}, {z})";
 
         /// <summary>Moves at most maxDistanceDelta towards target, landing on it exactly.</summary>
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
