@@ -11,13 +11,19 @@ public class GameTests
     public static PlayerController[] StartMatch(int count)
     {
         Host.Load(1);
+        Join(count);
+        Host.Run(7.6f);
+        return Scenes.players.Select(input => input.GetComponent<PlayerController>()).ToArray();
+    }
+
+    /// <summary>Joins players one a frame, as the input manager does.</summary>
+    public static void Join(int count)
+    {
         for (int i = 0; i < count; i++)
         {
             Scenes.Join();
             Engine.Frame();
         }
-        Host.Run(7.6f);
-        return Scenes.players.Select(input => input.GetComponent<PlayerController>()).ToArray();
     }
 
     static string Text(string name) => Host.Find(name).GetComponent<Text>().text;
@@ -62,11 +68,7 @@ public class GameTests
         Host.Load(1);
         ManageMatchs match = Object.FindObjectOfType<ManageMatchs>();
         match.musicTime = 3;
-        for (int i = 0; i < 2; i++)
-        {
-            Scenes.Join();
-            Engine.Frame();
-        }
+        Join(2);
         Host.Run(7.6f);
         Assert.Equal("3 s", Text("Counter"));
         Host.Run(1);

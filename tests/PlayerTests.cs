@@ -30,11 +30,7 @@ public class PlayerTests
     public void PlayersWalkAroundTheRingAimAndJumpAcrossIt()
     {
         Host.Load(1);
-        for (int i = 0; i < 2; i++)
-        {
-            Scenes.Join();
-            Engine.Frame();
-        }
+        GameTests.Join(2);
         PlayerController first = Scenes.players[0].GetComponent<PlayerController>(), second = Scenes.players[1].GetComponent<PlayerController>();
         Near(new Vector3(0, -1.2f, 0), first.transform.position);
         Near(new Vector3(1.2f, 0, 0), second.transform.position);
