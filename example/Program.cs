@@ -20,6 +20,21 @@ public static class Program
             Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
     }
 
+    /// <summary>Presses a key for one frame, then releases it.</summary>
+    public static void Key(string name)
+    {
+        InputAction.Send("<Keyboard>/" + name, true);
+        Engine.Frame();
+        InputAction.Send("<Keyboard>/" + name, false);
+    }
+
+    /// <summary>Joins a player, who starts at the next frame, as the input manager joins one a frame.</summary>
+    public static void Join()
+    {
+        Scenes.Join();
+        Engine.Frame();
+    }
+
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
     static void Run(string[] words)
@@ -28,13 +43,10 @@ public static class Program
         switch (words[0])
         {
             case "key":
-                InputAction.Send("<Keyboard>/" + words[1], true);
-                Engine.Frame();
-                InputAction.Send("<Keyboard>/" + words[1], false);
+                Key(words[1]);
                 break;
             case "join":
-                Scenes.Join();
-                Engine.Frame();
+                Join();
                 break;
             case "p":
                 string action = char.ToUpper(words[2][0]) + words[2].Substring(1);

@@ -35,7 +35,7 @@ namespace UnityEngine
                 var (owner, routine, wait) = coroutines[i];
                 wait -= Time.deltaTime;
                 if (Live(owner) && wait > 0) coroutines[i] = (owner, routine, wait);
-                else if (Live(owner) && routine.MoveNext()) coroutines[i] = (owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0);
+                else if (Live(owner) && routine.MoveNext()) coroutines[i] = (owner, routine, Wait(routine));
                 else coroutines.RemoveAt(i--);
             }
         }
@@ -122,8 +122,10 @@ namespace UnityEngine
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine.MoveNext()) coroutines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
+            if (routine.MoveNext()) coroutines.Add((owner, routine, Wait(routine)));
         }
+
+        static float Wait(IEnumerator routine) => (routine.Current as WaitForSeconds)?.seconds ?? 0;
 
         internal static void Unload()
         {

@@ -16,14 +16,9 @@ public class GameTests
         return Scenes.players.Select(input => input.GetComponent<PlayerController>()).ToArray();
     }
 
-    /// <summary>Joins players one a frame, as the input manager does.</summary>
     public static void Join(int count)
     {
-        for (int i = 0; i < count; i++)
-        {
-            Scenes.Join();
-            Engine.Frame();
-        }
+        for (int i = 0; i < count; i++) Program.Join();
     }
 
     static string Text(string name) => Host.Find(name).GetComponent<Text>().text;
@@ -32,8 +27,7 @@ public class GameTests
     public void LobbyFillsSlotsCountsDownAndDropsTheBall()
     {
         Host.Load(1);
-        Scenes.Join();
-        Engine.Frame();
+        Program.Join();
         Assert.True(Host.Find("Slot1").activeSelf);
         Assert.False(Host.Find("Slot2").activeSelf);
         Assert.False(Host.Find("EmptySlot1").activeSelf);

@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -23,12 +22,7 @@ static class Host
         for (int frame = 0; frame < MathF.Round(seconds / Engine.FrameTime); frame++) Engine.Frame();
     }
 
-    public static void Key(string name)
-    {
-        InputAction.Send("<Keyboard>/" + name, true);
-        Engine.Frame();
-        InputAction.Send("<Keyboard>/" + name, false);
-    }
+    public static void Key(string name) => Program.Key(name);
 
     public static GameObject Find(string name) =>
         Array.Find(Resources.FindObjectsOfTypeAll<Transform>(), t => t.gameObject.name == name).gameObject;
