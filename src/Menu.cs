@@ -27,10 +27,10 @@ public class Menu : MonoBehaviour
         // this menu when released.
         controls.Choose.Up.canceled += ctx => Up();
         controls.Choose.Down.canceled += ctx => Down();
-        // Choose is subscribed before TestChoose, so on the first frame Choose runs while
-        // WaitingForRelease is still false.
-        controls.Choose.Choose.canceled += ctx => Choose();
+        // TestChoose is subscribed before Choose, so on the first frame Choose finds
+        // WaitingForRelease already set and ignores that release.
         controls.Choose.Choose.canceled += ctx => TestChoose();
+        controls.Choose.Choose.canceled += ctx => Choose();
         controls.Choose.Left.canceled += ctx => Left();
         controls.Choose.Right.canceled += ctx => Right();
         controls.Choose.Back.canceled += ctx => Back();
@@ -46,8 +46,8 @@ public class Menu : MonoBehaviour
         controls.Choose.Disable();
     }
     /// <summary>
-    /// A Choose release in the activation frame sets WaitingForRelease, so the next Choose release
-    /// is ignored once.
+    /// A Choose release in the activation frame sets WaitingForRelease, so Choose ignores that
+    /// release once.
     /// </summary>
     void TestChoose()
     {

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 public class MenuTests
@@ -107,6 +108,18 @@ public class MenuTests
         Host.Key("upArrow");
         Host.Key("enter");
         Assert.True(Application.QuitRequested);
+
+        // An Enter held from the waiting screen and let go as the main menu opens is ignored once.
+        Host.Load(0);
+        Host.Run(4.1f);
+        InputAction.Send("<Keyboard>/enter", true);
+        InputAction.Send("<Keyboard>/space", true);
+        InputAction.Send("<Keyboard>/enter", false);
+        Engine.Frame();
+        Assert.Null(Object.FindObjectOfType<SelectPlayer>());
+        Host.Key("enter");
+        Engine.Frame();
+        Assert.NotNull(Object.FindObjectOfType<SelectPlayer>());
     }
 
     [Fact]
