@@ -148,8 +148,8 @@ public class SettingsMenu : MonoBehaviour
         Check[2].SetActive(!IsMute);
         Check[3].SetActive(IsMute);
 
-        // Unmuting restores OldVolume plus the passed value; Choose passes zero.
-        setVol(IsMute? 0 : OldVolume + volume);
+        // Unmuting restores OldVolume plus the passed value, at most 1; Choose passes zero.
+        setVol(IsMute? 0 : Mathf.Min(OldVolume + volume, 1));
     }
 
     public void setVolume(float volume)
@@ -162,7 +162,9 @@ public class SettingsMenu : MonoBehaviour
         }
         else if((volume != 0 && IsMute) || volume == 0)
         {
-            Mute(volume);
+            // Zero while already muted stays muted.
+            if(volume != 0 || !IsMute)
+                Mute(volume);
         }
         else
         {

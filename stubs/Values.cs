@@ -63,6 +63,7 @@ namespace UnityEngine
         public static float Cos(float f) => MathF.Cos(f);
         public static float Sin(float f) => MathF.Sin(f);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
+        public static float Min(float a, float b) => MathF.Min(a, b);
     }
 
     public struct Color

@@ -178,9 +178,19 @@ public class MenuTests
         Assert.Equal(0, AudioListener.volume);
         Assert.True(Host.Find("MuteCheck").activeSelf);
         Assert.False(Host.Find("SoundCheck").activeSelf);
+        Host.Key("leftArrow");
+        Assert.Equal(0, AudioListener.volume);
+        Assert.True(Host.Find("MuteCheck").activeSelf);
         Host.Key("enter");
         Assert.Equal(0.5f, AudioListener.volume);
         Assert.True(Host.Find("SoundCheck").activeSelf);
+
+        // Right unmutes a full volume without going past 1.
+        for (int i = 0; i < 5; i++) Host.Key("rightArrow");
+        Host.Key("enter");
+        Host.Key("rightArrow");
+        Assert.Equal(1, AudioListener.volume);
+        Assert.Equal(60.5f, Host.Find("Slider").transform.localPosition.x);
     }
 
     [Fact]
