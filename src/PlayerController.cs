@@ -127,8 +127,6 @@ public class PlayerController : MonoBehaviour
 				{
 					unstick();
 				}
-				// Landing ends the slow motion started by a catch.
-				Time.timeScale = 1f;
 				FindObjectOfType<AudioManager>().Play("PlayerLanding");
 
 			}
@@ -362,6 +360,8 @@ public class PlayerController : MonoBehaviour
 	void unstick()
     {
 		Destroy(fj);
+		// Letting go of the ball ends the slow motion started by the catch.
+		Time.timeScale = 1f;
 
 		// atan2 of a zero aim gives 0, so with no aim yet the throw goes along +x at speed 5.
 		float angle = Mathf.Atan2(aim.y, aim.x);
