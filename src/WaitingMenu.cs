@@ -41,7 +41,6 @@ public class WaitingMenu : MonoBehaviour
     /// </summary>
     public static int getCurTime()
     {
-        System.DateTime curr = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        return (int)(System.DateTime.UtcNow - curr).TotalSeconds;
+        return (int)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds;
     }
 }
