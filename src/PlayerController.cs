@@ -364,8 +364,8 @@ public class PlayerController : MonoBehaviour
 		Time.timeScale = 1f;
 
 		// atan2 of a zero aim gives 0, so with no aim yet the throw goes along +x at speed 5.
-		float angle = Mathf.Atan2(aim.y, aim.x);
-		ballRb2d.velocity = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * 5;
+		float throwAngle = Mathf.Atan2(aim.y, aim.x);
+		ballRb2d.velocity = new Vector2(Mathf.Cos(throwAngle), Mathf.Sin(throwAngle)) * 5;
 
 	}
 
