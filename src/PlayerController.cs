@@ -80,7 +80,6 @@ public class PlayerController : MonoBehaviour
 		posX = rotationCenter.position.x + Mathf.Cos(angle) * rotationRadius;
 		posY = rotationCenter.position.y + Mathf.Sin(angle) * rotationRadius;
 		transform.position = new Vector2(posX, posY);
-		rot = transform.rotation;
 		// Adds 90 degrees so the sprite's feet point at the platform centre.
 		rotZ = (angle * 180.0f / Mathf.PI) + 90;
 
@@ -186,11 +185,9 @@ public class PlayerController : MonoBehaviour
 
 
 
-		Quaternion rotateAngle = viseur.transform.rotation;
 		// Subtracts 90 degrees because the sight sprite points up at rotation zero.
 		float aimAngle = Mathf.Atan2(aim.y, aim.x) * 180.0f / Mathf.PI - 90.0f;
-		rotateAngle = Quaternion.Euler(0f, 0f, aimAngle);
-		viseur.transform.rotation = rotateAngle;
+		viseur.transform.rotation = Quaternion.Euler(0f, 0f, aimAngle);
 		
 		if (isGrounded)
         {
