@@ -60,9 +60,9 @@ public class SPASS : MonoBehaviour
         {
             // Step per frame so the full scale is reached in timeToAppear milliseconds from zero;
             // scaleTarget 2 with timeToAppear 500 gives 4 units per second.
-            float multi = scaleTarget * 1000 / timeToAppear * Time.deltaTime;
+            float step = scaleTarget * 1000 / timeToAppear * Time.deltaTime;
 
-            transform.localScale = Vector3.MoveTowards(transform.localScale, new Vector3(scaleTarget, scaleTarget, scaleTarget), multi);
+            transform.localScale = Vector3.MoveTowards(transform.localScale, new Vector3(scaleTarget, scaleTarget, scaleTarget), step);
             // MoveTowards lands exactly on the target, so this exact comparison does end the
             // growth.
             if(transform.localScale == new Vector3(scaleTarget, scaleTarget, scaleTarget))
